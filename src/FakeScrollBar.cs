@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FakeScrollBar : MonoBehaviour
+{
+
+    public float size;
+
+    void Update()
+    {
+        GetComponent<Scrollbar>().size = size;
+        
+    }
+}

@@ -96,7 +96,7 @@ public class MovingObject : MonoBehaviour
         var randomPoint = Random.Range(0, sum);
         for (int i = 0; i < nextObjects.Count; i++)
         {
-            if (randomPoint <= nextObjects[i].chance)
+            if (randomPoint < nextObjects[i].chance)
             {
                 go = nextObjects[i].nextObject;
                 break;

@@ -37,7 +37,7 @@ public class PlaceForItem : MonoBehaviour
     {
         SetLegendaryItemChance();
         Item _item = null;
-        chance = Random.Range(0, healthyChance + fastFoodChance + specialChance + legendaryChance);
+        chance = Random.Range(0, healthyChance + fastFoodChance + specialChance + legendaryChance + nothing);
         if (chance < healthyChance)
         {
             _item = biome.healthyItems[Random.Range(0, biome.healthyItems.Count)];

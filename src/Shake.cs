@@ -21,6 +21,7 @@ public class Shake : MonoBehaviour
 
     public void DoShake()
     {
+        InvokeRepeating("StartShake", 0, 0.02f);
         Invoke("StopShake", 0.2f);
     }
 

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Item : ScriptableObject
+{
+    public GameObject prefab;
+    public float energyImpact;
+    public AudioClip takeSound;
+}

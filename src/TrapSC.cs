@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TrapSC : ScriptableObject
+{
+    public GameObject prefab;
+}

@@ -45,17 +45,18 @@ public static class Program
 
     #region Input
     // a finger on the button: it answers when it is on screen and interactable
-    public static void Click(string name)
+    public static bool Click(string name)
     {
         GameObject go = Scene.Find(name);
         Button button = go ? go.GetComponent<Button>() : null;
         if (button == null || !go.activeInHierarchy || !button.interactable)
         {
             Console.WriteLine(name + " is not a button on screen that can be clicked");
-            return;
+            return false;
         }
         button.onClick.Invoke();
         Engine.Step();
+        return true;
     }
 
     public static void Tap(float x = 960, float y = 540)
@@ -116,7 +117,7 @@ public static class Program
             $"Game: playing {game.playing}, pause {game.pause}, speed setting {game.speed}",
             $"Player: lives {stats.lifes}, energy {stats.energy:0.#}, distance {stats.distance:0.#} m",
             $"Biome: {biomes.currentBiome}, next {biomes.nextBiome}, energy per second {biomes.biomeImpact}",
-            $"World: speed {MovingObjects.Instance.speed:0.##}, superspeed {UnityEngine.Object.FindObjectOfType<Superspeed>().superspeed}, chunks {string.Join(" ", MovingObjects.Instance.movingObjects.Select(m => m.name.Replace("(Clone)", "")))}",
+            $"World: speed {MovingObjects.Instance.speed:0.##}, moving {-MovingObjects.Instance.velocity.x:0.##}, superspeed {UnityEngine.Object.FindObjectOfType<Superspeed>().superspeed}, chunks {string.Join(" ", MovingObjects.Instance.movingObjects.Select(m => m.name.Replace("(Clone)", "")))}",
             "Slots: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<ItemToChoose>().Select(s => s.name + " " + (s.count > 0 ? s.item.name + " x" + s.count : "-"))),
             "Active items: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<ActiveItem>().Select(a => a.item.name + " " + a.timeText.text)),
             $"Hero: skin {hero.initialSkinName}, at {hero.transform.position}, animations " + string.Join(" ", hero.AnimationState.Tracks.Items.Take(hero.AnimationState.Tracks.Count).Select(t => t?.animation.name)),

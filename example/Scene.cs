@@ -81,8 +81,8 @@ public static class Scene
         GameObject movingObjectsObject = Make("MovingObjects", world);
         MovingObjects movingObjects = movingObjectsObject.AddComponent<MovingObjects>();
         movingObjects.startPosition = Make("StartPosition", movingObjectsObject, -10, 0);
-        Make("TheBeginningOfTheWorld", world, 20, 0, tag: "TheBeginningOfTheWorld").AddComponent<BoxCollider>().isTrigger = true;
-        Make("TheEndOfTheWorld", world, -60, 0, tag: "TheEndOfTheWorld").AddComponent<BoxCollider>().isTrigger = true;
+        Make("TheBeginningOfTheWorld", world, 10, 0, tag: "TheBeginningOfTheWorld").AddComponent<BoxCollider>().isTrigger = true;
+        Make("TheEndOfTheWorld", world, -24, 0, tag: "TheEndOfTheWorld").AddComponent<BoxCollider>().isTrigger = true;
         foreach (BoxCollider end in world.GetComponentsInChildren<BoxCollider>()) end.size = new Vector3(0.2f, 20, 1);
 
         GameObject hero = Make("Hero", world, 0, 1, tag: "Player");
@@ -145,7 +145,7 @@ public static class Scene
         foreach (Biome biome in new[] { desert, ice })
         {
             string n = biome.name;
-            startObjects.Add(Chunk(n + "Start", biome, 35, 2, 0));
+            startObjects.Add(Chunk(n + "Start", biome, 22, 2, 0));
             chunks[n + "Flat"] = Chunk(n + "Flat", biome, 20, 3, 0);
             chunks[n + "Traps"] = Chunk(n + "Traps", biome, 20, 1, 1);
             chunks[n + "Birds"] = Chunk(n + "Birds", biome, 20, 1, 0);
@@ -161,6 +161,7 @@ public static class Scene
         chunks["caveEntry"].gameObject.AddComponent<ChangeBackground>().show = false;
         Make("CaveTopEnter", chunks["caveEntry"].gameObject, tag: "CaveTopEnter");
         chunks["cave"] = Chunk("cave", cave, 20, 2, 1);
+        startObjects.Add(Chunk("caveStart", cave, 22, 2, 0));
         chunks["caveExit"] = Chunk("caveExit", cave, 20, 1, 0);
         chunks["caveExit"].gameObject.AddComponent<ChangeBackground>().show = true;
         Make("CaveTopExit", chunks["caveExit"].gameObject, tag: "CaveTopExit");
@@ -174,7 +175,7 @@ public static class Scene
             foreach (MovingObject chunk in chunks.Values.Concat(startObjects).Where(c => c.biome == biome)) Next(chunk, chunks, next);
         }
         Next(chunks["caveEntry"], chunks, new List<(string, int)> { ("cave", 100) });
-        Next(chunks["cave"], chunks, new List<(string, int)> { ("cave", 40), ("caveExit", 60) });
+        foreach (MovingObject chunk in new[] { chunks["cave"], startObjects[2] }) Next(chunk, chunks, new List<(string, int)> { ("cave", 40), ("caveExit", 60) });
         Next(chunks["caveExit"], chunks, new List<(string, int)> { ("desertFlat", 100) });
         movingObjects.startObjects = startObjects;
         #endregion
@@ -224,6 +225,7 @@ public static class Scene
         game.game_UI2 = Make("GameUI2", gameCanvas);
         Combo combo = Make("Combo", game.game_UI2).AddComponent<Combo>();
         combo.energy_symbol = combo.gameObject.AddComponent<Image>();
+        combo.energy_symbol.fillAmount = 0;
         combo.animation = Make("ComboFull", combo.gameObject, active: false);
         AvatarController avatar = Make("Avatar", game.game_UI2).AddComponent<AvatarController>();
         avatar.ActiveItems = activeItems;

@@ -48,9 +48,11 @@ public abstract class GameTest : IDisposable
     protected static string Animation(int track) => PlayerController.Instance.hero.AnimationState.Tracks.Items[track].animation.name;
 
     // the chunk after this one is always the one named
-    protected static void Next(string chunk, string next) =>
+    protected static void Next(string chunk, string next) => Chances(chunk, (next, 100));
+
+    protected static void Chances(string chunk, params (string name, int chance)[] next) =>
         typeof(MovingObject).GetField("nextObjects", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Find(chunk).GetComponent<MovingObject>(),
-            new List<MovingObject.SerializedEntry> { new MovingObject.SerializedEntry { nextObject = Find(next), chance = 100 } });
+            next.Select(n => new MovingObject.SerializedEntry { nextObject = Find(n.name), chance = n.chance }).ToList());
 
     // every place for an item of the chunk draws this kind of item
     protected static void Items(string chunk, int healthy, int fastFood = 0, int special = 0)

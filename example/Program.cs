@@ -24,7 +24,7 @@ public static class Program
             if (words.Length == 0) continue;
             if (Console.IsInputRedirected) Console.WriteLine("> " + line);
             try { Command(words); }
-            catch (Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message); }
+            catch (Exception e) { Console.WriteLine(e); }
         }
     }
 
@@ -44,12 +44,13 @@ public static class Program
     }
 
     #region Input
-    // a finger on the button: it answers when it is on screen and interactable
+    // a finger on the button: it answers when it is on screen, not under the open menu, and interactable
     public static bool Click(string name)
     {
-        GameObject go = Scene.Find(name);
+        GameObject go = Scene.Find(name), menu = Scene.Find("MenuCanvas");
         Button button = go ? go.GetComponent<Button>() : null;
-        if (button == null || !go.activeInHierarchy || !button.interactable)
+        bool covered = menu.activeInHierarchy && !go.GetComponentsInParent<Transform>().Contains(menu.transform);
+        if (button == null || !go.activeInHierarchy || covered || !button.interactable)
         {
             Console.WriteLine(name + " is not a button on screen that can be clicked");
             return false;
@@ -117,7 +118,7 @@ public static class Program
             $"Game: playing {game.playing}, pause {game.pause}, speed setting {game.speed}",
             $"Player: lives {stats.lifes}, energy {stats.energy:0.#}, distance {stats.distance:0.#} m",
             $"Biome: {biomes.currentBiome}, next {biomes.nextBiome}, energy per second {biomes.biomeImpact}",
-            $"World: speed {MovingObjects.Instance.speed:0.##}, moving {-MovingObjects.Instance.velocity.x:0.##}, superspeed {UnityEngine.Object.FindObjectOfType<Superspeed>().superspeed}, chunks {string.Join(" ", MovingObjects.Instance.movingObjects.Select(m => m.name.Replace("(Clone)", "")))}",
+            $"World: speed {MovingObjects.Instance.speed:0.##}, velocity {MovingObjects.Instance.velocity.x:0.##}, superspeed {UnityEngine.Object.FindObjectOfType<Superspeed>().superspeed}, chunks {string.Join(" ", MovingObjects.Instance.movingObjects.Select(m => m.name.Replace("(Clone)", "")))}",
             "Slots: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<ItemToChoose>().Select(s => s.name + " " + (s.count > 0 ? s.item.name + " x" + s.count : "-"))),
             "Active items: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<ActiveItem>().Select(a => a.item.name + " " + a.timeText.text)),
             $"Hero: skin {hero.initialSkinName}, at {hero.transform.position}, animations " + string.Join(" ", hero.AnimationState.Tracks.Items.Take(hero.AnimationState.Tracks.Count).Select(t => t?.animation.name)),

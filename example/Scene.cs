@@ -113,21 +113,26 @@ public static class Scene
         foreground.caveTopExitPrefab = CaveTop("CaveTopExitPrefab");
 
         GameObject background = Make("Background", world);
-        var layer = Make("Mountains", background).AddComponent<BackgroundObjects>();
-        layer.speed = 0.3f;
-        layer.bDesert = desert; layer.bIce = ice;
-        layer.desert = Make("DesertMountains", layer.gameObject);
-        layer.ice = Make("IceMountains", layer.gameObject);
-        foreach (GameObject group in new[] { layer.desert, layer.ice })
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject piece = Box2D(group.name + i, group, -30 + 30 * i, 0, 30, 1, 15, 5);
-                piece.AddComponent<Rigidbody2D>();
-                piece.AddComponent<BackgroundObject>();
-                Make("End", piece, 30, 0);
-            }
+        var layers = new List<BackgroundObjects>();
+        foreach ((string name, float speed) in new[] { ("Mountains", 0.3f), ("Hills", 0.6f) })
+        {
+            var layer = Make(name, background).AddComponent<BackgroundObjects>();
+            layer.speed = speed;
+            layer.bDesert = desert; layer.bIce = ice;
+            layer.desert = Make("Desert" + name, layer.gameObject);
+            layer.ice = Make("Ice" + name, layer.gameObject);
+            foreach (GameObject group in new[] { layer.desert, layer.ice })
+                for (int i = 0; i < 3; i++)
+                {
+                    GameObject piece = Box2D(group.name + i, group, -30 + 30 * i, 0, 30, 1, 15, 5);
+                    piece.AddComponent<Rigidbody2D>();
+                    piece.AddComponent<BackgroundObject>();
+                    Make("End", piece, 30, 0);
+                }
+            layers.Add(layer);
+        }
         Box2D("TheEndOfTheBackground", background, -40, 0, 1, 20).tag = "TheEndOfTheBackground";
-        Make("BackgroundController", background).AddComponent<BackgroundController>().backgroundObjects = new List<BackgroundObjects> { layer };
+        Make("BackgroundController", background).AddComponent<BackgroundController>().backgroundObjects = layers;
 
         GameObject snow = Make("Snow", world);
         snow.AddComponent<SnowController>();

@@ -61,7 +61,7 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 center;
-        public Vector3 size = Vector3.one;
+        public Vector3 size = new Vector3(1, 1, 1);
         internal override void Bounds(out Vector2 min, out Vector2 max)
         {
             Vector3 c = transform.position + center;

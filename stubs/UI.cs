@@ -26,7 +26,7 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
+        public Color color = new Color(1, 1, 1);
         public float fillAmount = 1;
         public void SetNativeSize() { }
     }
@@ -57,6 +57,6 @@ namespace TMPro
     public class TextMeshProUGUI : UnityEngine.Behaviour
     {
         public string text = "";
-        public UnityEngine.Color color = UnityEngine.Color.white;
+        public UnityEngine.Color color = new UnityEngine.Color(1, 1, 1);
     }
 }

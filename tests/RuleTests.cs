@@ -46,7 +46,7 @@ public class RuleTests : GameTest
             place.specialChance = 0;
             place.nothing = nothing;
             for (int i = 0; i < 1000; i++) place.InitItem(Biomes.bDesert);
-            return place.transform.childCount;
+            return place.GetComponentsInChildren<ItemToCollect>().Length;
         }
         Assert.InRange(Draw(1, 1, 2), 430, 570);
         Assert.InRange(Draw(0, 0, 2), 430, 570);

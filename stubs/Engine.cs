@@ -53,6 +53,7 @@ namespace UnityEngine
             foreach (var b in behaviours.Where(Live)) Call(b, "Update");
             foreach (var i in invokes.Where(i => i.time <= Time.time + 0.0001f).ToList())
             {
+                if (!invokes.Contains(i)) continue;
                 if (i.rate < 0) invokes.Remove(i); else i.time += i.rate;
                 if (!i.owner.destroyed) Call(i.owner, i.method);
             }

@@ -236,11 +236,11 @@ public class JobTests : GameTest
         Load(game => game.disableTutorial = true);
         Run();
         Assert.True(Program.Click("pauseButton"));
-        float distance = Stats.distance;
+        float distance = Stats.distance, x = MovingObjects.Instance.movingObjects[0].transform.position.x;
         Engine.Run(1);
         Assert.True(Active("PausePanel") && Active("pauseExitButton") && !Active("GameButtons"));
         Assert.Equal(distance, Stats.distance);
-        Assert.Equal(0, MovingObjects.Instance.velocity.x);
+        Assert.Equal(x, MovingObjects.Instance.movingObjects[0].transform.position.x);
         Assert.False(PlayerController.Instance.hero.enabled);
         Assert.True(Program.Click("resumeButton"));
         Engine.Run(2);

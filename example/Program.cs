@@ -38,7 +38,7 @@ public static class Program
             case "wait": Engine.Run(Number(words[1])); break;
             case "focus": Focus(words[1] == "on"); break;
             case "send": Scene.Find(words[1]).SendMessage(words[2], words.Length > 3 ? Value(words[3]) : null); Engine.Step(); break;
-            case "show": Console.WriteLine(words.Length > 1 ? Show(Scene.Find(words[1])) : Show()); break;
+            case "show": Console.WriteLine(words.Length > 1 ? Show(string.Join(" ", words.Skip(1))) : Show()); break;
             default: Console.WriteLine("Unknown command: " + words[0]); break;
         }
     }
@@ -48,6 +48,11 @@ public static class Program
     public static bool Click(string name)
     {
         GameObject go = Scene.Find(name), menu = Scene.Find("MenuCanvas");
+        if (go == null)
+        {
+            Console.WriteLine("There is no object named " + name + " in the scene");
+            return false;
+        }
         Button button = go ? go.GetComponent<Button>() : null;
         bool covered = menu.activeInHierarchy && !go.GetComponentsInParent<Transform>().Contains(menu.transform);
         if (button == null || !go.activeInHierarchy || covered || !button.interactable)
@@ -101,6 +106,8 @@ public static class Program
     #region Show
     static readonly string[] panels = { "Splash", "MenuHero", "MenuCanvas", "SettingsPanel", "GameUI", "GameButtons", "PausePanel", "EndPanel", "NewRecord", "pauseExitButton", "ComboFull" };
     static readonly string[] keys = { "record", "lastScore", "music", "sfx", "notif", "snow", "vibrations", "gender", "Tutorial_ice", "Tutorial_cave" };
+
+    static string Show(string name) => Scene.Find(name) is GameObject go ? Show(go) : "There is no object named " + name + " in the scene";
 
     public static string Show()
     {

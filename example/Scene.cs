@@ -134,7 +134,7 @@ public static class Scene
         Box2D("TheEndOfTheBackground", background, -40, 0, 1, 20).tag = "TheEndOfTheBackground";
         Make("BackgroundController", background).AddComponent<BackgroundController>().backgroundObjects = layers;
 
-        GameObject snow = Make("Snow", world);
+        GameObject snow = Make("Snow", layers[1].ice);
         snow.AddComponent<SnowController>();
         Make("Snowflakes", snow).AddComponent<ParticleSystem>();
 
@@ -156,7 +156,8 @@ public static class Scene
             chunks[n + "Birds"] = Chunk(n + "Birds", biome, 20, 1, 0);
             chunks[n + "Birds"].placesForTraps.Add(Make("PlaceForBird", chunks[n + "Birds"].gameObject, 12, 0).AddComponent<PlaceForTrap>());
             chunks[n + "Birds"].placesForTraps[0].traps = new List<TrapSC> { birdTrap };
-            chunks[n + "Heart"] = Chunk(n + "Heart", biome, 20, 1, 0);
+            chunks[n + "Heart"] = Chunk(n + "Heart", biome, 20, 3, 0);
+            foreach (PlaceForItem place in chunks[n + "Heart"].placesForItems) place.fastFoodChance = 0;
             Box2D("Heart", chunks[n + "Heart"].gameObject, 12, 1, 0.6f, 0.6f).AddComponent<HeartToCollect>();
             chunks[n + "Boost"] = Chunk(n + "Boost", biome, 20, 1, 0);
             Box2D("Boost", chunks[n + "Boost"].gameObject, 12, 1, 0.6f, 0.6f).AddComponent<BoostItem>();

@@ -48,7 +48,7 @@ public class PlayerStatistics : MonoBehaviour
     public void AddLife(int lifes)
     {
         this.lifes = Mathf.Clamp(this.lifes + lifes, 0, this.maxLifes);
-        if (this.lifes <= 0 && GameController.Instance.playing)
+        if (this.lifes <= 0 && GameController.Instance.playing && !GameController.Instance.godMode)
         {
             PlayerController.Instance.Dead();
             GameController.Instance.GameOver();
@@ -58,7 +58,7 @@ public class PlayerStatistics : MonoBehaviour
     public void AddEnergy(float energy)
     {
         this.energy = Mathf.Clamp(this.energy + energy, 0, this.maxEnergy);
-        if (this.energy <= 0 && GameController.Instance.playing)
+        if (this.energy <= 0 && GameController.Instance.playing && !GameController.Instance.godMode)
         {
             PlayerController.Instance.DeadByEnergy();
             GameController.Instance.GameOver();

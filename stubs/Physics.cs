@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics, plain: rigidbodies move by their velocity each step; boxes that overlap
-// in x/y, one of them a trigger, send OnTriggerEnter/Exit (2D among 2D colliders); a CharacterController
+// in x/y, one of them a trigger, send OnTriggerEnter/Exit (2D among 2D colliders; a 2D exit also when one
+// is disabled, deactivated or destroyed, as Physics2D.callbacksOnDisable); a CharacterController
 // stops on the top of an enabled non-trigger BoxCollider and is then grounded.
 using System.Collections.Generic;
 using System.Linq;
@@ -21,8 +22,9 @@ namespace UnityEngine
             foreach (var (a, b) in contacts.Where(p => !now.Contains(p)).ToList())
             {
                 string message = a is Collider ? "OnTriggerExit" : "OnTriggerExit2D";
-                if (a.gameObject.activeInHierarchy) a.gameObject.SendMessage(message, b);
-                if (b.gameObject.activeInHierarchy) b.gameObject.SendMessage(message, a);
+                bool always = a is Collider2D;
+                if (always || a.gameObject.activeInHierarchy) a.gameObject.SendMessage(message, b);
+                if (always || b.gameObject.activeInHierarchy) b.gameObject.SendMessage(message, a);
             }
             contacts = now;
         }

@@ -27,7 +27,8 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public Color color = new Color(1, 1, 1);
-        public float fillAmount = 1;
+        float fill = 1;
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp(value, 0, 1); }
         public void SetNativeSize() { }
     }
 

@@ -102,6 +102,12 @@ public class JobTests : GameTest
         Program.Tap();
         Engine.Run(0.2f);
         Assert.Equal(1, HeroPosition.y, 2);
+        Program.Focus(false);
+        Assert.True(Program.Click("pauseRestartButton"));
+        Engine.Run(3.1f);
+        Program.Tap();
+        Engine.Run(0.2f);
+        Assert.True(HeroPosition.y > 2);
     }
 
     [Fact]
@@ -262,7 +268,7 @@ public class JobTests : GameTest
     [Fact]
     public void SettingsAreToggledSavedAndApplied()
     {
-        Load();
+        Load(game => game.ice = true);
         Engine.Step();
         Assert.True(Program.Click("settingsButton"));
         foreach (string option in new[] { "music", "sfx", "notif", "snow", "vibrations" })
@@ -275,7 +281,7 @@ public class JobTests : GameTest
         Assert.False(Active("Snowflakes"));
         Assert.True(Program.Click("closeSettingsButton"));
         Assert.False(Active("SettingsPanel"));
-        Load();
+        Load(game => game.ice = true);
         Engine.Step();
         Object.FindObjectOfType<Options>().audioMixer.GetFloat("musicVolume", out float music);
         Object.FindObjectOfType<Options>().audioMixer.GetFloat("sfxVolume", out float sfx);
@@ -362,6 +368,10 @@ public class JobTests : GameTest
         Assert.True(Until(() => Stats.energy == 0, 3));
         Engine.Run(0.5f);
         Assert.True(GameController.Instance.playing && !Active("EndPanel"));
+        Assert.Equal("run", Animation(0));
+        Stats.AddLife(-3);
+        Engine.Step();
+        Assert.True(Active("PlayerHitBox"));
     }
 
     [Fact]

@@ -53,7 +53,7 @@ public static class Program
             Console.WriteLine("There is no object named " + name + " in the scene");
             return false;
         }
-        Button button = go ? go.GetComponent<Button>() : null;
+        Button button = go.GetComponent<Button>();
         bool covered = menu.activeInHierarchy && !go.GetComponentsInParent<Transform>().Contains(menu.transform);
         if (button == null || !go.activeInHierarchy || covered || !button.interactable)
         {

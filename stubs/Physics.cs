@@ -73,13 +73,12 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2;
+        float radius = 0.5f, height = 2;
         public bool isGrounded { get; private set; }
 
         internal override void Bounds(out Vector2 min, out Vector2 max)
         {
-            Vector3 c = transform.position + center;
+            Vector3 c = transform.position;
             min = new Vector2(c.x - radius, c.y - height / 2); max = new Vector2(c.x + radius, c.y + height / 2);
         }
 

@@ -71,7 +71,7 @@ public static class Program
         Input.SetMouseButton(true);
         Engine.Step();
         Input.SetMouseButton(false);
-        Engine.Step();
+        Engine.Step(2);
     }
 
     // a finger that goes down the screen

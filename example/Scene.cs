@@ -83,7 +83,7 @@ public static class Scene
         movingObjects.startPosition = Make("StartPosition", movingObjectsObject, -10, 0);
         Make("TheBeginningOfTheWorld", world, 10, 0, tag: "TheBeginningOfTheWorld").AddComponent<BoxCollider>().isTrigger = true;
         Make("TheEndOfTheWorld", world, -24, 0, tag: "TheEndOfTheWorld").AddComponent<BoxCollider>().isTrigger = true;
-        foreach (BoxCollider end in world.GetComponentsInChildren<BoxCollider>()) end.size = new Vector3(0.2f, 20, 1);
+        foreach (BoxCollider end in new[] { "TheBeginningOfTheWorld", "TheEndOfTheWorld" }.Select(n => Find(n).GetComponent<BoxCollider>())) end.size = new Vector3(0.2f, 20, 1);
 
         GameObject hero = Make("Hero", world, 0, 1, tag: "Player");
         hero.AddComponent<CharacterController>();

@@ -43,6 +43,7 @@ public class ActiveItems : MonoBehaviour
 
         if (activeItem)
         {
+            if (activeItem.active) this.activeItems.Remove(activeItem.item);
             activeItem.Active(item);
             if (!this.activeItems.Contains(item))
             {

@@ -69,7 +69,7 @@ public class Combo : MonoBehaviour
         WaitForSeconds delay = new WaitForSeconds(0.02f);
         float change = (combo_target - combo_fill) / 20;
 
-        if (combo_points >= combo_max)
+        if (combo_points == combo_max)
         {
             FindObjectOfType<Superspeed>().ActiveSuperspeed();
             Invoke("BreakCombo", 6);

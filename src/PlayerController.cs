@@ -66,7 +66,7 @@ public class PlayerController : MonoBehaviour
     private bool blockPosition, blockJump, blockTrickle, waitForTap, playing, getup;
     [HideInInspector]
     public bool idle;
-    private bool doTrickle, doJump;
+    private bool doTrickle, doJump, buttonReleased;
     private float trickleStartTime, trickleEndTime, fallingTime, speedImpact;
     private int jumps;
 
@@ -128,12 +128,11 @@ public class PlayerController : MonoBehaviour
         Debug.Log("CheckPause: " + blockPosition);
     }
 
-    void FixedUpdate()
+    // the button's down and up of each frame are read in Update; the next physics step takes the up once
+    void Update()
     {
         if (tutorialInfo) return;
 
-        float deltaTime = Time.deltaTime;
-        buttonUp = false;
         if (Input.GetMouseButtonDown(0) && CheckTouchPosition() && CanPlay())
         {
             isTouching = true;
@@ -143,8 +142,17 @@ public class PlayerController : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             isTouching = false;
-            buttonUp = true;
+            buttonReleased = true;
         }
+    }
+
+    void FixedUpdate()
+    {
+        buttonUp = buttonReleased;
+        buttonReleased = false;
+        if (tutorialInfo) return;
+
+        float deltaTime = Time.deltaTime;
         isGrounded = controller.isGrounded;
         doJump = false;
         doTrickle = CanTrickle();

@@ -183,10 +183,6 @@ public class PlayerControls : MonoBehaviour
                 }
             }
         }
-        if (FindObjectOfType<SFX>())
-        {
-            FindObjectOfType<SFX>().PlayOneShot(jumpClip);
-        }
     }
 
     public void Trickle()
@@ -228,6 +224,10 @@ public class PlayerControls : MonoBehaviour
         rigidbody2d.velocity = new Vector2(rigidbody2d.velocity.x, 0);
         FindObjectOfType<MovingObjects>().IncreaseSpeed(speedImpact);
         force = 9f;
+        if (FindObjectOfType<SFX>())
+        {
+            FindObjectOfType<SFX>().PlayOneShot(jumpClip);
+        }
     }
 
     public void Land()

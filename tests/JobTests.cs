@@ -46,6 +46,7 @@ public class JobTests : GameTest
         Assert.All(Find("DesertMountains").GetComponentsInChildren<BackgroundObject>(), p => Assert.True(p.transform.position.x > -41));
         Assert.True(Find("DesertMountains").GetComponentsInChildren<BackgroundObject>().Max(p => p.transform.position.x) > layer.Max());
         Assert.InRange(Stats.distance, 155, 165);
+        Assert.Equal(20, Find("TheEndOfTheWorld").GetComponent<BoxCollider>().size.y);
     }
 
     [Fact]

@@ -86,6 +86,8 @@ public class RuleTests : GameTest
         items.itemObjects[1].Deactive();
         Assert.Equal(-2, Biomes.biomeImpact);
         Assert.False(items.HasActiveSpecialItem());
+        Biomes.ChangeBiome(Biomes.bIce);
+        Assert.Equal(-2, Biomes.biomeImpact);
     }
 
     [Fact]
@@ -142,7 +144,9 @@ public class RuleTests : GameTest
         Engine.Run(0.5f);
         Assert.True(Object.FindObjectOfType<Superspeed>().superspeed);
         Assert.Equal(13, MovingObjects.Instance.speed);
-        Engine.Run(6);
+        Engine.Run(5);
+        combo.AddCombo(1);
+        Engine.Run(1);
         Assert.Equal(0, bar.fillAmount, 2);
         Assert.Equal(8, MovingObjects.Instance.speed);
         combo.AddCombo(1);

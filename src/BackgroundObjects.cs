@@ -21,7 +21,7 @@ public class BackgroundObjects : MonoBehaviour
 	void Start()
 	{
 		BiomeController = FindObjectOfType<BiomeController>();
-		GameController = global::GameController.Instance;
+		GameController = GameController.Instance;
 
 		GetObjects();
 	}

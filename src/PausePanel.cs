@@ -19,7 +19,7 @@ public class PausePanel : MonoBehaviour
 
     void Start()
     {
-        this.GameController = global::GameController.Instance;
+        this.GameController = GameController.Instance;
         this.resume.GetComponent<Button>().onClick.AddListener(Resume);
         this.restart.GetComponent<Button>().onClick.AddListener(Restart);
         this.settings.GetComponent<Button>().onClick.AddListener(Settings);

@@ -16,11 +16,11 @@ public class UI : MonoBehaviour
         pauseButton = pauseButton.GetComponent<Button>();
         pauseButton.onClick.AddListener(Pause);
 
-        GameController = global::GameController.Instance;
+        GameController = GameController.Instance;
 
-        global::GameController.startGame += DisableEndPanel;
-        global::GameController.endGame += GameController_endGame;
-        global::GameController.checkPause += OnGameStatusChanged;
+        GameController.startGame += DisableEndPanel;
+        GameController.endGame += GameController_endGame;
+        GameController.checkPause += OnGameStatusChanged;
 
         OnGameStatusChanged();
         DisableEndPanel();

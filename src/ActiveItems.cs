@@ -71,7 +71,7 @@ public class ActiveItems : MonoBehaviour
         {
             if (itemObjects.Find(obj => obj.item == this.activeItems[i])) {
                 itemObjects.Find(obj => obj.item == this.activeItems[i]).Deactive();
-            };
+            }
         }
     }
 
@@ -79,8 +79,7 @@ public class ActiveItems : MonoBehaviour
     {
         float impact = 0;
 
-        List<SpecialItem> biomeItems = new List<SpecialItem>();
-        biomeItems = FindObjectOfType<BiomeController>().currentBiome.specialItems;
+        List<SpecialItem> biomeItems = FindObjectOfType<BiomeController>().currentBiome.specialItems;
 
         for (int i = 0; i < this.activeItems.Count; i++)
         {
@@ -93,8 +92,7 @@ public class ActiveItems : MonoBehaviour
 
     public bool HasActiveSpecialItem()
     {
-        List<SpecialItem> biomeItems = new List<SpecialItem>();
-        biomeItems = FindObjectOfType<BiomeController>().currentBiome.specialItems;
+        List<SpecialItem> biomeItems = FindObjectOfType<BiomeController>().currentBiome.specialItems;
 
         for (int i = 0; i < this.activeItems.Count; i++)
         {

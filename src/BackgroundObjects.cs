@@ -79,7 +79,6 @@ public class BackgroundObjects : MonoBehaviour
 			backgroundDesert.Add(tab[i]);
 		}
 
-		tab = null;
 		tab = transform.GetChild(1).GetComponentsInChildren<BackgroundObject>();
 		for(int i = 0; i < tab.Length; i++)
 		{

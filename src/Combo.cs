@@ -79,7 +79,7 @@ public class Combo : MonoBehaviour
         {
             combo_fill += change;
             combo_target = combo_fill;
-            this.energy_symbol.fillAmount = (float)(combo_fill / (combo_max / 10f));
+            this.energy_symbol.fillAmount = combo_fill / (combo_max / 10f);
             yield return delay;
         }
     }

@@ -30,7 +30,7 @@ public class ForegroundController : MonoBehaviour
     #region CheckSpeed
     public void CheckSpeed()
     {
-        velocity = FindObjectOfType<MovingObjects>().velocity; ;
+        velocity = FindObjectOfType<MovingObjects>().velocity;
         velocity = new Vector2(velocity.x * speed, 0);
         caveTopVelocity = FindObjectOfType<MovingObjects>().velocity;
         for (int i = 0; i < initedObjects.Count; i++)

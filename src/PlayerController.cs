@@ -364,7 +364,7 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    #region tricla
+    #region trickle
 
     void GetUp()
     {
@@ -442,7 +442,7 @@ public class PlayerController : MonoBehaviour
     }
     #endregion
 
-    #region cakk to GameController
+    #region call to GameController
 
     public void Hit()
     {
